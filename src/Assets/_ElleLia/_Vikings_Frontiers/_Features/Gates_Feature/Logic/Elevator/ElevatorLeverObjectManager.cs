@@ -9,6 +9,7 @@ using UnityEngine;
 
 namespace ElleLia.VF.Gates.Logic
 {
+    using Interaction = ElleLia.VF.Interaction.Logic.Interaction;
     internal class ElevatorLeverObjectManager : LogicManager<IObjectContainer>, IElevatorLeverObjectManager
     {
         public event Action OnInteractableUpdate;
