@@ -60,7 +60,12 @@ internal static class GatesJobs
             See($"+{frame * 0.25f} s");
         }
 
-        p_see("new pull", lever.TryCreateInteraction(interaction, default, out _));
+        p_see("new pull", interaction.Interact(lever, default));
+        game.Frame(0.25f);
+        p_see("other lever pulled at +0.25 s", interaction.Interact(game.AddLever(), default));
+        game.Frame(0.5f);
+        game.Frame(0.5f);
+        See("+1.25 s");
     }
 
     internal static void Prompt(Action<string, object> p_see)
@@ -76,8 +81,8 @@ internal static class GatesJobs
         ElevatorUISubcontroller subcontroller = new();
         subcontroller.Initialize(prompt, game.Scene);
         subcontroller.Setup(game.AddLever(), default);
-        subcontroller.Setup(new Door(), default);
-        p_see("set up with the lever, then with a door", string.Join(" | ", names.Select(p_name => prompt.GetReference<TextMeshProUGUI>(p_name).text)));
+        subcontroller.Setup(null, default);
+        p_see("set up with the lever, then with no interactable", string.Join(" | ", names.Select(p_name => prompt.GetReference<TextMeshProUGUI>(p_name).text)));
     }
 
     internal static void Zone(Action<string, object> p_see)
@@ -190,18 +195,5 @@ internal static class GatesJobs
 
         internal Sector3BlockerObjectManager Manager => Zone.Container.GetElement<Sector3BlockerObjectManager>(true);
         internal SectorState State => new(_game.Health, Wall.activeSelf, Fog.activeSelf, _game.Sector3.UnlockSectorNote.IsShown);
-    }
-
-    private sealed class Door : IInteractableObjectManager
-    {
-        public bool TryCreateInteraction(IInteractionObjectManager p_instigator, RaycastHit p_hitData, out Interaction p_interaction)
-        {
-            p_interaction = null;
-            return false;
-        }
-
-        public void AssignToInteraction()
-        {
-        }
     }
 }

@@ -15,6 +15,8 @@ namespace DG.Tweening
         private float _remainingTime = p_duration;
         private Action _onComplete;
 
+        internal CanvasGroup Target => p_target;
+
         public Tweener SetEase(Ease p_ease) => this;
 
         public Tweener OnComplete(Action p_action)
@@ -45,6 +47,8 @@ namespace DG.Tweening
             _tweens.Add(new Tweener(p_target, p_endValue, p_duration));
             return _tweens[^1];
         }
+
+        public static void DOKill(this Component p_target) => _tweens.RemoveAll(p_tween => p_tween.Target == p_target);
 
         public static void ManualUpdate(float p_deltaTime, float p_unscaledDeltaTime)
         {

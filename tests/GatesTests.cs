@@ -17,7 +17,8 @@ public class GatesTests
         new RideState(default, 0, true, 0.5f, true, false), false,
         new RideState(_target, 90, true, 1, true, false),
         new RideState(_target, 90, true, 0.5f, true, false),
-        new RideState(_target, 90, false, 0, false, true), true,
+        new RideState(_target, 90, false, 0, false, true), true, true,
+        new RideState(_target, 90, false, 0, false, true),
     }, Run(Ride));
 
     [Fact]

@@ -48,6 +48,7 @@ namespace ElleLia.VF.Gates.Presentation
             }
 
             this._currentElevatorLever = (ElevatorLeverObjectManager)p_interactable;
+            this._canvasGroup.DOKill();
             this._canvasGroup.alpha = 0;
             this._canvasGroup.DOFade(1, this._currentElevatorLever.Config.RealtimeFadeSeconds / 2)
                 .SetEase(Ease.Linear).OnComplete(this.FinishFadeOutHandler);
