@@ -35,7 +35,7 @@ namespace ElleLia.VF.Gates.Logic
             InteractionDefinition = Container.Scene.Project.Databases.GetDatabaseElement<InteractionDefinitionSO>(458787u, true);
         }
 
-        public bool TryCreateInteraction(IInteractionObjectManager p_insitgator, RaycastHit p_hitData, out Interaction p_interaction)
+        public bool TryCreateInteraction(IInteractionObjectManager p_instigator, RaycastHit p_hitData, out Interaction p_interaction)
         {
             if (_interaction != null)
             {
@@ -43,7 +43,7 @@ namespace ElleLia.VF.Gates.Logic
                 return false;   
             }
             
-            _interaction = new ElevatorInteraction(p_insitgator, this);
+            _interaction = new ElevatorInteraction(p_instigator, this);
             p_interaction = _interaction;
             return true;
         }

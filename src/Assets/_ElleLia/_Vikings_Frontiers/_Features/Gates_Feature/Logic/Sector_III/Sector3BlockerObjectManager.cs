@@ -25,7 +25,7 @@ namespace ElleLia.VF.Gates.Logic
         private readonly Sector3BlockerConfigSO                  _config;
         private readonly IRitualsSceneManager                    _ritualsSceneManager;
         private readonly ITutorialNotesSceneManager              _notesSceneManager;
-        private readonly List<RituralConfigSO>                   _performRituals = new List<RituralConfigSO>();
+        private readonly List<RituralConfigSO>                   _performedRituals = new List<RituralConfigSO>();
         private readonly ISaveProjectManager                     _saveProjectManager;
         private          ITarget                                 _playerTargetManager;
         private          bool                                    _blockerUnlocked;
@@ -56,15 +56,15 @@ namespace ElleLia.VF.Gates.Logic
 
         public void Save(ISaveRegisterController p_register)
         {
-            UintID[] rituralIds = this._performRituals.Select(config => config.ElementID).ToArray();
+            UintID[] ritualIds = this._performedRituals.Select(config => config.ElementID).ToArray();
             
-            p_register.SetValue((uint)0, rituralIds, p_debug:true);
+            p_register.SetValue((uint)0, ritualIds, p_debug:true);
             p_register.SetValue((uint)1, this._blockerUnlocked, p_debug:true);
         }
 
         public void Load(ILoadRegisterController p_register)
         {
-            UintID[] rituralIds = p_register.GetValue<UintID[]>((uint)0, p_debug:true);
+            UintID[] ritualIds = p_register.GetValue<UintID[]>((uint)0, p_debug:true);
             this._blockerUnlocked = p_register.GetValue<bool>((uint)1, p_debug:true);
 
             if (this._blockerUnlocked)
@@ -72,19 +72,19 @@ namespace ElleLia.VF.Gates.Logic
                 Unlock();
             }
 
-            this._performRituals.Clear();
-            foreach (UintID rituralId in rituralIds)
+            this._performedRituals.Clear();
+            foreach (UintID ritualId in ritualIds)
             {
-                RituralConfigSO rituralConfigSO =
-                    this.Container.Scene.Project.Databases.GetDatabaseElement<RituralConfigSO>(rituralId);
+                RituralConfigSO ritualConfigSO =
+                    this.Container.Scene.Project.Databases.GetDatabaseElement<RituralConfigSO>(ritualId);
 
-                if (rituralConfigSO != null)
+                if (ritualConfigSO != null)
                 {
-                    this._performRituals.Add(rituralConfigSO);
+                    this._performedRituals.Add(ritualConfigSO);
                 }
                 else
                 {
-                    Debug.LogError($"Failed to find RitualConfigSO \"{rituralId.ToHex()}\"");
+                    Debug.LogError($"Failed to find RitualConfigSO \"{ritualId.ToHex()}\"");
                 }
             }
         }
@@ -144,9 +144,9 @@ namespace ElleLia.VF.Gates.Logic
         {
             if (this._isPlayerInsideBlocker && !this._blockerUnlocked && !this._playerTargetManager.IsDead)
             {
-                HitArgs l = new HitArgs(this.Container, this._config.DamageInZone * Time.deltaTime);
+                HitArgs hitArgs = new HitArgs(this.Container, this._config.DamageInZone * Time.deltaTime);
 
-                _playerTargetManager.Hit(l, false);
+                _playerTargetManager.Hit(hitArgs, false);
             }
             else
             {
@@ -187,11 +187,11 @@ namespace ElleLia.VF.Gates.Logic
 
         private void RitualPerformedHandler(GodDefinitionSO        p_god, RituralConfigSO p_ritualConfig)
         {
-            this._performRituals.Add(p_ritualConfig);
+            this._performedRituals.Add(p_ritualConfig);
 
-            foreach (RituralConfigSO rittualSO in this._config.RitualsToPerformed)
+            foreach (RituralConfigSO ritualSO in this._config.RitualsToPerformed)
             {
-                if (!this._performRituals.Contains(rittualSO))
+                if (!this._performedRituals.Contains(ritualSO))
                 {
                     return;
                 }
