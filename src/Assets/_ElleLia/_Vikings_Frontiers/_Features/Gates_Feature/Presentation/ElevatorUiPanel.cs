@@ -37,7 +37,7 @@ namespace ElleLia.VF.Gates.Presentation
 
         private void PlayerStartInteractionHandler(IInteractableObjectManager p_interactable, RaycastHit p_hit)
         {
-            if ((p_interactable as ElevatorLeverObjectManager) == null)
+            if (p_interactable is not ElevatorLeverObjectManager elevatorLever)
             {
                 return;
             }
@@ -47,7 +47,7 @@ namespace ElleLia.VF.Gates.Presentation
                 this._currentElevatorLever.Interaction?.FinishInteraction();
             }
 
-            this._currentElevatorLever = (ElevatorLeverObjectManager)p_interactable;
+            this._currentElevatorLever = elevatorLever;
             this._canvasGroup.DOKill();
             this._canvasGroup.alpha = 0;
             this._canvasGroup.DOFade(1, this._currentElevatorLever.Config.RealtimeFadeSeconds / 2)

@@ -8,8 +8,7 @@ namespace ElleLia.VF.Gates.Presentation
     {
         public override PanelController CreatePanelController(ref PanelControllerBaseData p_baseData)
         {
-            ElevatorUiPanel panel  = new(ref p_baseData);
-            return panel;
+            return new ElevatorUiPanel(ref p_baseData);
         }
     }
 }

@@ -58,14 +58,14 @@ namespace ElleLia.VF.Gates.Logic
         {
             UintID[] ritualIds = this._performedRituals.Select(config => config.ElementID).ToArray();
             
-            p_register.SetValue((uint)0, ritualIds, p_debug:true);
-            p_register.SetValue((uint)1, this._blockerUnlocked, p_debug:true);
+            p_register.SetValue(0u, ritualIds, p_debug:true);
+            p_register.SetValue(1u, this._blockerUnlocked, p_debug:true);
         }
 
         public void Load(ILoadRegisterController p_register)
         {
-            UintID[] ritualIds = p_register.GetValue<UintID[]>((uint)0, p_debug:true);
-            this._blockerUnlocked = p_register.GetValue<bool>((uint)1, p_debug:true);
+            UintID[] ritualIds = p_register.GetValue<UintID[]>(0u, p_debug:true);
+            this._blockerUnlocked = p_register.GetValue<bool>(1u, p_debug:true);
 
             if (this._blockerUnlocked)
             {
