@@ -1,4 +1,3 @@
-#nullable disable
 namespace ElleLia.VF.Gates.Presentation
 {
     using ElleLia.Core.UI.Logic;
@@ -17,7 +16,7 @@ namespace ElleLia.VF.Gates.Presentation
         private ElevatorLeverObjectManager _currentElevatorLever;
         private CanvasGroup _canvasGroup;
 
-        public       ElevatorUiPanel(ref PanelControllerBaseData p_baseData) : base(ref p_baseData)
+        public ElevatorUiPanel(ref PanelControllerBaseData p_baseData) : base(ref p_baseData)
         {
             this._interactionPlayerManager =
                 SceneContainer.Project.Player.GetElement<IInteractionPlayerManager>(true);

@@ -1,4 +1,3 @@
-#nullable disable
 namespace ElleLia.VF.Gates.Logic
 {
     using System;
@@ -185,7 +184,7 @@ namespace ElleLia.VF.Gates.Logic
             Unlock();
         }
 
-        private void RitualPerformedHandler(GodDefinitionSO        p_god, RituralConfigSO p_ritualConfig)
+        private void RitualPerformedHandler(GodDefinitionSO p_god, RituralConfigSO p_ritualConfig)
         {
             this._performedRituals.Add(p_ritualConfig);
 
